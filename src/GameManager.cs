@@ -83,7 +83,7 @@ public class GameManager : MonoBehaviour
 			JoystickObject.SetActive(true);
 		}
 		
-		SetControlMethod(SaveDataManager.Instance.PlayerSettings.ControlMethod);
+		SetControlMethod(SaveDataManager.Instance.PlayerSettings.ControlMethod, false);
 	}
 	
 	public void SetControllerUIMode()
@@ -109,13 +109,23 @@ public class GameManager : MonoBehaviour
 	void Start () 
 	{
 		ScreenManager.Instance.SetScreen(ScreenManager.ScreenType.Menu, true);
-		SetControlMethod(SaveDataManager.Instance.PlayerSettings.ControlMethod);
+		SetControlMethod(SaveDataManager.Instance.PlayerSettings.ControlMethod, false);
 		SetHandedMode(SaveDataManager.Instance.PlayerSettings.IsRightHanded, true);
+		VehicleManager.Instance.LoadSavedVehicleSelection();
 	}
 	
-	public void SetControlMethod(ControlMethods InMethod)
+	public void SetControlMethod(ControlMethods InMethod, bool IsUserAction=true)
 	{
 		SelectedControlMethod= InMethod;
+		
+		// The player's own choice is stored and marks the controls as chosen.
+		if(IsUserAction)
+		{
+			SaveDataManager.Instance.PlayerSettings.ControlMethod= InMethod;
+			SaveDataManager.Instance.PlayerAnalytics.HasSelectedControls= true;
+			SaveDataManager.Instance.SaveSingle(SaveDataManager.SaveDataTypes.SavedData_Settings);
+			SaveDataManager.Instance.SaveSingle(SaveDataManager.SaveDataTypes.SavedData_Analytics);
+		}
 		
 		// With a controller active the on-screen controls stay as they are; only the chosen method
 		// is stored.

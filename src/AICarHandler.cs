@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// A traffic car.
+public class AICarHandler : MonoBehaviour
+{
+}

@@ -1,0 +1,4 @@
+// The bike's siren sources.
+public class BikeSounds : VehicleAudio
+{
+}

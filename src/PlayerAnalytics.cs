@@ -1,0 +1,6 @@
+[System.Serializable]
+public class PlayerAnalytics
+{
+	public bool HasSelectedControls;
+	public int LastSelectedVehicleID;
+}

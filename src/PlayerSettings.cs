@@ -1,0 +1,6 @@
+[System.Serializable]
+public class PlayerSettings
+{
+	public GameManager.ControlMethods ControlMethod;
+	public bool IsRightHanded= true;
+}
