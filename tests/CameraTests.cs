@@ -3,13 +3,6 @@ using Xunit;
 
 public class CameraTests
 {
-	static void EnterWithJoystick()
-	{
-		Play.Launch();
-		Play.EnterGame();
-		GameManager.Instance.SetControlMethod(GameManager.ControlMethods.Joystick);
-	}
-
 	static void AssertNear(Vector3 Expected, Vector3 Actual, float Tolerance= 0.05f)
 	{
 		Assert.True(Vector3.Distance(Expected, Actual)<Tolerance, "expected " + Expected + ", was " + Actual);
@@ -18,7 +11,7 @@ public class CameraTests
 	[Fact]
 	public void NextCameraAngleCyclesTheNamedAnglesWithFirstPersonCloseAndHalfWide()
 	{
-		EnterWithJoystick();
+		Play.EnterWithJoystick();
 		Camera Main= CameraManager.Instance.MainCamera;
 		CameraManager.Instance.SetCameraFOV(80f);
 		string[] Names= {"1st Person Camera", "Side Camera", "Far Camera", "Cinematic Chase Camera", "3rd Person Camera"};
@@ -42,7 +35,7 @@ public class CameraTests
 	[Fact]
 	public void TheFollowCameraPlacesItselfForEachAngleAndPitchesWithTheSlope()
 	{
-		EnterWithJoystick();
+		Play.EnterWithJoystick();
 		Transform Main= CameraManager.Instance.MainCamera.transform;
 		Transform Anchor= Play.Active.Camera3rdPersonTransform;
 		AssertNear(Anchor.position+new Vector3(0f, 3f, -6f), Main.position);

@@ -4,13 +4,6 @@ using Xunit;
 
 public class GameTests
 {
-	static void EnterWithJoystick()
-	{
-		Play.Launch();
-		Play.EnterGame();
-		GameManager.Instance.SetControlMethod(GameManager.ControlMethods.Joystick);
-	}
-
 	static void AssertOnSpawn()
 	{
 		Assert.Equal(0f, Vector3.Distance(GameManager.Instance.SpawnPositions[GameManager.Instance.ActiveMapID].position, Play.Active.Container.transform.position), 3);
@@ -91,7 +84,7 @@ public class GameTests
 	[Fact]
 	public void DrivingShowsSpeedAndMilesDrainsFuelAndTheDistanceIsSavedOnPause()
 	{
-		EnterWithJoystick();
+		Play.EnterWithJoystick();
 		Play.Drive(Vector3.forward*20f, 5f);
 		Assert.Equal("45 mph", VehicleManager.Instance.IngameSpeedometerLabel.text);
 		Assert.Equal("0.06 miles", VehicleManager.Instance.IngameTotalDriveDistanceLabel.text);
@@ -106,7 +99,7 @@ public class GameTests
 	[Fact]
 	public void WhileTheTiresSkidTheCameraHeadingFollowsTheCarsForward()
 	{
-		EnterWithJoystick();
+		Play.EnterWithJoystick();
 		Play.Drive(Vector3.right*20f, 3f);
 		Assert.InRange(Mathf.DeltaAngle(0f, CameraManager.Instance.MainCamera.transform.eulerAngles.y), -15f, 15f);
 	}
@@ -114,7 +107,7 @@ public class GameTests
 	[Fact]
 	public void AnEmptyTankRestartsTheLevelThroughARefuel()
 	{
-		EnterWithJoystick();
+		Play.EnterWithJoystick();
 		FuelManager.Instance.Fuel= 0.01f;
 		Play.Active.SelfRigidbody.velocity= Vector3.forward*20f;
 		EngineHost.Run(3f);
@@ -129,7 +122,7 @@ public class GameTests
 	[Fact]
 	public void AVehicleUnlocksInPlayWithAMessageAndAFlashingButton()
 	{
-		EnterWithJoystick();
+		Play.EnterWithJoystick();
 		Assert.False(VehicleManager.Instance.Vehicles[2].IsUnlocked);
 		Play.Drive(Vector3.forward*20f, 5f);
 		Assert.True(VehicleManager.Instance.Vehicles[2].IsUnlocked);
@@ -181,7 +174,7 @@ public class GameTests
 	[Fact]
 	public void ACrashRestartsAtTheSpawnAndRepairMendsOnlyCars()
 	{
-		EnterWithJoystick();
+		Play.EnterWithJoystick();
 		Play.Drive(Vector3.forward*20f, 1f);
 		GameManager.Instance.CarDestroyed();
 		EngineHost.Run(2f);
@@ -202,7 +195,7 @@ public class GameTests
 	[Fact]
 	public void SeamlessTeleportMovesTheCarOntoTheGroundWithItsVelocityAndTheCameraAlong()
 	{
-		EnterWithJoystick();
+		Play.EnterWithJoystick();
 		Play.Drive(Vector3.forward*20f, 0.5f);
 		Vector3 Car= Play.Active.Container.transform.position;
 		Vector3 Camera= CameraManager.Instance.MainCamera.transform.position;
@@ -240,7 +233,7 @@ public class GameTests
 	[Fact]
 	public void AnalyticsLogACameraEventEachSecondAndFourSessionEventsOnQuit()
 	{
-		EnterWithJoystick();
+		Play.EnterWithJoystick();
 		Play.Log.GetStringBuilder().Clear();
 		EngineHost.Run(1.05f);
 		Assert.Single(Regex.Matches(Play.Log.ToString(), @"Camera Stats \| Time in mode \(Unchanged this session\) \| Camera angle 0"));

@@ -63,9 +63,7 @@ public class MenuTests
 	[Fact]
 	public void AVehicleChangeSwapsInPlaceIsFollowedAndSaved()
 	{
-		Play.Launch();
-		Play.EnterGame();
-		GameManager.Instance.SetControlMethod(GameManager.ControlMethods.Joystick);
+		Play.EnterWithJoystick();
 		VehicleManager.Instance.OnVehicleChanged(1);
 		Assert.False(VehicleManager.Instance.Vehicles[0].Container.activeSelf);
 		Assert.True(Play.Active.Container.activeSelf);

@@ -7,9 +7,7 @@ public class PauseTests
 	[Fact]
 	public void TheBackKeyPausesInGameThenTogglesTheBackscreenKeepingThePause()
 	{
-		Play.Launch();
-		Play.EnterGame();
-		GameManager.Instance.SetControlMethod(GameManager.ControlMethods.Joystick);
+		Play.EnterWithJoystick();
 
 		Play.Press(KeyCode.Escape);
 		Assert.Equal(ScreenManager.ScreenType.Pause, ScreenManager.Instance.CurrentScreen);

@@ -39,6 +39,14 @@ public static class Play
 		EngineHost.Run(2f);
 	}
 
+	// Enters the game and picks the joystick on the ControlSelect screen.
+	public static void EnterWithJoystick()
+	{
+		Launch();
+		EnterGame();
+		GameManager.Instance.SetControlMethod(GameManager.ControlMethods.Joystick);
+	}
+
 	public static void Press(KeyCode Key)
 	{
 		Input.Press(Key);

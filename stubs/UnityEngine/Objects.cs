@@ -57,9 +57,9 @@ namespace UnityEngine
 		{
 			Dictionary<Object, Object> Copies= new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject Copy= Original.CloneTree(null, Copies);
-			foreach(Object Clone in Copies.Values)
+			foreach(Component Clone in Copies.Values.OfType<Component>().Where(Clone => !(Clone is Transform)))
 			{
-				(Clone as Component)?.RemapReferences(Copies);
+				Clone.RemapReferences(Copies);
 			}
 			Copy.transform.position= Position;
 			Copy.transform.rotation= Rotation;
