@@ -6,6 +6,6 @@ public class BikeControl : MonoBehaviour
 	public BikeSounds BikeSounds;
 	public BikeAnimation SelfBikeAnimation;
 
-	// In metres per second.
-	public float Speed {get{return GetComponent<Rigidbody>().velocity.magnitude;}}
+	// In metres per second along the bike's forward, so negative in reverse.
+	public float Speed {get{return Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward);}}
 }

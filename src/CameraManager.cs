@@ -350,8 +350,8 @@ public class CameraManager : MonoBehaviour {
 
 	public void SetCameraAngle(int AngleID, bool IsUserSet=false)
 	{
-		// This check looks at the stored angle, not AngleID, so NextCameraAngle wraps from 4 back
-		// to 0 here.
+		// An angle out of range, such as NextCameraAngle's step past 4, wraps back to 0 here.
+		CameraAngle= AngleID;
 		if(CameraAngle<0 || CameraAngle>=5)
 		{
 			CameraAngle= 0;

@@ -8,10 +8,10 @@ public class VehicleHandler : MonoBehaviour
 	public VehicleAudio SelfVehicleAudio;
 	public float Damage;
 
-	// In metres per second.
+	// In metres per second along the car's forward, so negative in reverse.
 	public float GetSpeed()
 	{
-		return SelfRigidbody.velocity.magnitude;
+		return Vector3.Dot(SelfRigidbody.velocity, transform.forward);
 	}
 
 	public void RepairVehicle()

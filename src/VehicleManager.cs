@@ -142,8 +142,8 @@ public class VehicleManager : MonoBehaviour {
         if (ActiveVehicle.CarScript != null)
         {
             // Speed is in mph, so dividing by 3600 gives miles per second. Example: 60 mph for a
-            // 0.02 s frame adds 60 / 3600 * 0.02 ≈ 0.00033 miles.
-            OdometerAdditive = Speed / 60.0f / 60.0f * Time.deltaTime;
+            // 0.02 s frame adds 60 / 3600 * 0.02 ≈ 0.00033 miles. Reversing counts as driving too.
+            OdometerAdditive = Mathf.Abs(Speed) / 60.0f / 60.0f * Time.deltaTime;
 
             if (ActiveVehicle.CarScript.SelfVehicleTireEffects.IsTiresSkidding())
             {
@@ -164,7 +164,7 @@ public class VehicleManager : MonoBehaviour {
         else if (ActiveVehicle.BikeScript != null)
         {
             // A vehicle with neither script adds 0 to the odometer.
-            OdometerAdditive = Speed / 60.0f / 60.0f * Time.deltaTime;
+            OdometerAdditive = Mathf.Abs(Speed) / 60.0f / 60.0f * Time.deltaTime;
 
             //Speedometer
             if (Mathf.RoundToInt(Speed) != LastSpeed)

@@ -91,6 +91,12 @@ public class GameTests
 		float Miles= VehicleManager.Instance.TotalDriveDistance;
 		Assert.Equal(100f-(Miles*FuelManager.Instance.FuelPerMile), FuelManager.Instance.Fuel, 2);
 
+		// Reversing adds miles and burns fuel as well.
+		Play.Drive(Vector3.back*20f, 5f);
+		Assert.Equal("0.12 miles", VehicleManager.Instance.IngameTotalDriveDistanceLabel.text);
+		Miles= VehicleManager.Instance.TotalDriveDistance;
+		Assert.Equal(100f-(Miles*FuelManager.Instance.FuelPerMile), FuelManager.Instance.Fuel, 2);
+
 		EngineHost.SendAll("OnApplicationPause", true);
 		Play.Launch(false);
 		Assert.Equal(Miles, VehicleManager.Instance.TotalDriveDistance);
