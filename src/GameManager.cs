@@ -316,13 +316,13 @@ public class GameManager : MonoBehaviour
 				case 0:
 					// These loops end only once TotalAIVehicles reaches the target, 100 on map 0
 					// and 300 on map 1.
-					for(int i=0; TrafficLaneManager.Instance.TotalAIVehicles<100; i++)
+					while(TrafficLaneManager.Instance.TotalAIVehicles<100)
 					{
 						TrafficLaneManager.Instance.SpawnRandomTrafficVehicle();
 					}
 					break;
 				case 1:
-					for(int i=0; TrafficLaneManager.Instance.TotalAIVehicles<300; i++)
+					while(TrafficLaneManager.Instance.TotalAIVehicles<300)
 					{
 						TrafficLaneManager.Instance.SpawnRandomTrafficVehicle();
 					}
