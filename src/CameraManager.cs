@@ -274,7 +274,7 @@ public class CameraManager : MonoBehaviour {
 		}
 		CalcedPos.y= desiredHeight;
 		// LookChangePercent ranges from -1 to 0.3, so this shifts the height by -3 to +0.9.
-		CalcedPos.y+= (((LookChangePercent))*3f);
+		CalcedPos.y+= LookChangePercent*3f;
 		self.position= Vector3.Lerp(self.position, CalcedPos, LerpValue);
 	
 		Quaternion Calced;
